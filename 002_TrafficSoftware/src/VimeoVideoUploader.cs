@@ -86,7 +86,7 @@ namespace TrafficSoftware
                     string uploadUrl = "";
                     // This overload also returns the form's target URL, which becomes the address
                     // for the file upload.
-                    Dictionary<string, string> form = b.GetForm(source, "", ref uploadUrl);
+                    Dictionary<string, string> form = b.GetForm(source, "", out uploadUrl);
                     // The file is posted under the multipart field name file_data, together with
                     // the form's fields.
                     source = b.UploadFile(videoData.VideoFilePath, uploadUrl, form, "file_data");

@@ -1,204 +1,272 @@
 /*
- * Uploads a video to YouTube by driving the site's web forms through a scraping Browser, and lists
- * the watch links already on the signed-in account. Upload creates a new Browser and signs in
- * through Login. It then makes a fixed chain of requests: two file uploads, a completion call
- * built from a token and upload id taken from the reply, a processing call, and two posts to the
- * edit page that set the metadata. GetUploadedLinks uses whatever session the shared Browser field
- * holds, so Login must first succeed on the same instance.
+ * Signs in to the stored "Youtube" account by posting the web login form, then uploads a video in
+ * three requests: a JSON call that opens an upload session, a file send to the session URL, and a
+ * post of the upload page's form carrying the new video id and metadata. Every request goes
+ * through the shared field b, so Login must run on the same Browser instance as the requests after
+ * it. Upload reports progress at fixed steps and always finishes at 100. GetUploadedLinks scrapes
+ * the account's video page through whatever b currently holds.
  */
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using MyLibrary;
 using System.Text.RegularExpressions;
+using System.IO;
+using MyLibrary;
+using System.Web;
 
 namespace TrafficSoftware
 {
     public class YoutubeVideoUploader : GenericUploader
     {
         /// <summary>
-        /// One Browser carries the cookies from Login into every later request, and Upload replaces
-        /// it so each upload starts a new session.
+        /// Upload replaces this instance on every call; before any Upload, GetUploadedLinks uses
+        /// this initial instance, on which Login has not been called.
         /// </summary>
         public Browser b = new Browser();
 
-        public YoutubeVideoUploader() { }
-
         /// <summary>
-        /// The parameter is object so this can be a thread start target; an argument that is not a
-        /// VideoData throws on the cast, and the catch below logs it.
+        /// Maps a display name to the numeric id sent in the form's category field; keys must match
+        /// GetCategoryName's strings exactly, or the lookup in Upload throws.
+        /// </summary>
+        public Dictionary<string, string> categories = new Dictionary<string, string>();
+        public YoutubeVideoUploader()
+        {
+            categories.Add("Autos & Vehicles", "2");
+            categories.Add("Comedy", "23");
+            categories.Add("Education", "27");
+            categories.Add("Entertainment", "24");
+            categories.Add("Film & Animation", "1");
+            categories.Add("Gaming", "20");
+            categories.Add("Howto & Style", "26");
+            categories.Add("Music", "10");
+            categories.Add("News & Politics", "25");
+            categories.Add("Nonprofits & Activism", "29");
+            categories.Add("People & Blogs", "22");
+            categories.Add("Pets & Animals", "15");
+            categories.Add("Science & Technology", "28");
+            categories.Add("Sports", "17");
+            categories.Add("Travel & Events", "19");
+        }
+        /// <summary>
+        /// Translates the enum into a key of categories, for example Music gives "Music", which
+        /// maps to "10". A value with no case returns "", which is not a key, so Upload's lookup
+        /// throws KeyNotFoundException and its catch logs it.
+        /// </summary>
+        private string GetCategoryName(VideoCategory.BaseCategory category)
+        {
+            string categoryName = "";
+            switch (category)
+            {
+                case VideoCategory.BaseCategory.AutosAndVehicles:
+                    categoryName = "Autos & Vehicles";
+                    break;
+                case VideoCategory.BaseCategory.Comedy:
+                    categoryName = "Comedy";
+                    break;
+                case VideoCategory.BaseCategory.Education:
+                    categoryName = "Education";
+                    break;
+                case VideoCategory.BaseCategory.Entertainment:
+                    categoryName = "Entertainment";
+                    break;
+                case VideoCategory.BaseCategory.FilmAndAnimation:
+                    categoryName = "Film & Animation";
+                    break;
+                case VideoCategory.BaseCategory.Gaming:
+                    categoryName = "Gaming";
+                    break;
+                case VideoCategory.BaseCategory.HowtoAndStyle:
+                    categoryName = "Howto & Style";
+                    break;
+                case VideoCategory.BaseCategory.Music:
+                    categoryName = "Music";
+                    break;
+                case VideoCategory.BaseCategory.NewsAndPolitics:
+                    categoryName = "News & Politics";
+                    break;
+                case VideoCategory.BaseCategory.NonprofitsAndActivism:
+                    categoryName = "Nonprofits & Activism";
+                    break;
+                case VideoCategory.BaseCategory.PeopleAndBlogs:
+                    categoryName = "People & Blogs";
+                    break;
+                case VideoCategory.BaseCategory.PetsAndAnimals:
+                    categoryName = "Pets & Animals";
+                    break;
+                case VideoCategory.BaseCategory.ScienceAndTechnology:
+                    categoryName = "Science & Technology";
+                    break;
+                case VideoCategory.BaseCategory.Sports:
+                    categoryName = "Sports";
+                    break;
+                case VideoCategory.BaseCategory.TravelAndEvents:
+                    categoryName = "Travel & Events";
+                    break;
+            }
+
+            return categoryName;
+        }
+        /// <summary>
+        /// Casts the argument to VideoData, so any other type throws InvalidCastException, which
+        /// the catch below logs. Every failure path, logged or silent, still ends with progress at
+        /// 100.
         /// </summary>
         public void Upload(object _videoData)
         {
             try
             {
-                VideoData videoData = (VideoData)_videoData;
-                b = new Browser();
-
-                if (Login())
+                // Login reads Accounts.list["Youtube"] without checking, so the key must exist
+                // before it is called.
+                if (Accounts.list.ContainsKey("Youtube"))
                 {
-                    UpdateProgress(10);
+                    VideoData data = (VideoData)_videoData;
+                    // A fresh Browser for each upload means the login below starts from a new
+                    // session.
+                    b = new Browser();
 
-                    // The upload page supplies the hidden fields of upload_form that the first
-                    // file post sends along.
-                    string source = b.TryGetPageBody("http://www.youtube.com/upload");
-                    Dictionary<string, string> form = b.GetForm(source, "upload_form");
-                    source = b.UploadFile(videoData.VideoFilePath, "http://upload.youtube.com/my_videos_upload?action_upload=1&ajax=1", form);
+                    if (Login())
+                    {
+                        UpdateProgress(10);
 
-                    UpdateProgress(30);
+                        // The size goes into the session request; a missing file throws here when
+                        // Length is read and the upload is abandoned.
+                        var fileInfo = new FileInfo(data.VideoFilePath);
+                        string body = b.TryGetPageBody("http://upload.youtube.com/my_videos_upload?restrict=html_form");
 
-                    // The form is read again from the first upload's reply, because the second
-                    // post sends the fields the server returned there.
-                    form = b.GetForm(source, "upload_form");
+                        UpdateProgress(20);
 
-                    form["upload_target"] = "i_frame";
-                    form["upload_form_type"] = "file";
-                    form["file_start_upload_request"] = "1";
-                    form["action_upload"] = "1";        
-                    
-                    source = b.UploadFile(videoData.VideoFilePath, "http://upload.youtube.com/my_videos_upload?", form);
+                        // Kept for the final metadata post, where video_id, title, description,
+                        // keywords and category are overwritten on it.
+                        var form = b.GetForm(body, "http://upload.youtube.com/my_videos_upload_json");
 
-                    UpdateProgress(50);
+                        // Declares the file name and byte size and copies the uploadkey and
+                        // sessionKey values scraped from the upload page; a pattern that finds
+                        // nothing yields an empty string, which is sent as empty content.
+                        string param =
+                                "{\"protocolVersion\":\"0.7\",\"createSessionRequest\":{\"fields\":[{\"external\":{\"name\":\"file\",\"filename\":\"" + Path.GetFileName(data.VideoFilePath) + "\",\"formPost\":{},\"size\":" + fileInfo.Length + "}},{\"inlined\":{\"name\":\"return_address\",\"content\":\"upload.youtube.com\",\"contentType\":\"text/plain\"}},{\"inlined\":{\"name\":\"upload_key\",\"content\":\"" + Regex.Match(body, "[\"']uploadkey[\"'][^:]*:[^\"']*[\"'](?<val>[^\"']*)", RegexOptions.Singleline | RegexOptions.IgnoreCase).Groups["val"].Value + "\",\"contentType\":\"text/plain\"}},{\"inlined\":{\"name\":\"action_postvideo\",\"content\":\"1\",\"contentType\":\"text/plain\"}},{\"inlined\":{\"name\":\"live_thumbnail_id\",\"content\":\"" + Regex.Match(body, "[\"']sessionKey[\"'][^:]*:[^\"']*[\"'](?<val>[^\"']*)", RegexOptions.Singleline | RegexOptions.IgnoreCase).Groups["val"].Value + "\",\"contentType\":\"text/plain\"}},{\"inlined\":{\"name\":\"parent_video_id\",\"content\":\"\",\"contentType\":\"text/plain\"}},{\"inlined\":{\"name\":\"allow_offweb\",\"content\":\"True\",\"contentType\":\"text/plain\"}},{\"inlined\":{\"name\":\"uploader_type\",\"content\":\"Web_Flash\",\"contentType\":\"text/plain\"}},{\"inlined\":{\"name\":\"json_reply\",\"content\":\"1\",\"contentType\":\"text/plain\"}},{\"inlined\":{\"name\":\"ismultiflash\",\"content\":\"1\",\"contentType\":\"text/plain\"}}]},\"clientId\":\"scotty flash\"}";
 
-                    // Only the first script block of the reply is searched, and the token and
-                    // upload_id are expected inside it as "name": "value" pairs.
-                    Match match = Regex.Match(source, "<script[^>]*>(?<val>.*?)</script", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+                        body = b.Post("http://upload.youtube.com/upload/rupio",
+                            param);
 
-                    var ret = Regex.Match(match.Groups["val"].Value, "(\"token\"\\s*:\\s*\"(?<token>.[^\"]*))");
-                    var upload_id = Regex.Match(match.Groups["val"].Value, "(\"upload_id\"\\s*:\\s*\"(?<id>.[^\"]*))");
-                    // %22 is a URL-encoded double quote, so data becomes [["<id>",true]]; if
-                    // either regex found nothing, its group is empty and the call still goes out
-                    // with a blank value.
-                    source = b.TryGetPageBody("http://www.youtube.com/upload_video_gne?action_upload_complete=1&token=" + ret.Groups["token"] + "&data=[[%22" + upload_id.Groups["id"] + "%22,true]]");
+                        UpdateProgress(30);
 
-                    UpdateProgress(60);
+                        // Only an OPEN session continues; any other reply ends the upload without
+                        // a log entry.
+                        if (body.Contains("\"state\":\"OPEN\""))
+                        {
+                            // Takes the first url value in the reply as the target for the file
+                            // bytes.
+                            string url = Regex.Match(body, "[\"']url[\"'][^:]*:[^\"']*[\"'](?<val>[^\"']*)", RegexOptions.Singleline | RegexOptions.IgnoreCase).Groups["val"].Value;
 
-                    source = b.TryGetPageBody("http://www.youtube.com/browse_ajax?action_processing=1&video_ids=" + upload_id.Groups["id"]);
+                            body = b.UploadFile(data.VideoFilePath,
+                                url,
+                                null,
+                                "Filedata");
 
-                    UpdateProgress(80);
+                            UpdateProgress(80);
 
-                    source = b.TryGetPageBody("http://www.youtube.com/my_videos_edit?action_step1=1&video_ids=" + upload_id.Groups["id"]);
+                            // Metadata is posted only after the server reports the upload
+                            // FINALIZED.
+                            if (body.Contains("FINALIZED"))
+                            {
 
-                    UpdateProgress(90);
+                                form["video_id"] = Regex.Match(body, "[\"']video_id[\"'][^:]*:[^\"']*[\"'](?<val>[^\"']*)", RegexOptions.Singleline | RegexOptions.IgnoreCase).Groups["val"].Value;
+                                // An empty id means the reply had no video_id, so no metadata is
+                                // sent.
+                                if (!string.IsNullOrEmpty(form["video_id"]))
+                                {
+                                    form["title"] = data.Title;
+                                    form["description"] = data.Description;
+                                    // Tags are comma-joined, so ["a", "b"] becomes "a,b".
+                                    form["keywords"] = string.Join(",", data.Tags.ToArray());
+                                    form["category"] = categories[GetCategoryName(data.Category)];
 
-                    form = b.GetForm(source, "");
+                                    body = b.Post("http://upload.youtube.com/my_videos_upload_json", form);
 
-                    form["video_ids"] = upload_id.Groups["id"].Value;
-                    form["action_step1"] = "1";
-                    form["content_source"] = "";
-
-                    source = b.Post("http://www.youtube.com/my_videos_edit?action_step1=1&video_ids=" + upload_id.Groups["id"], form);
-
-                    form = b.GetForm(source, "");
-                    form["video_ids"] = upload_id.Groups["id"].Value;
-
-                    // The += reads form["video_keywords"] first, so the fetched form must already
-                    // hold that field or the Dictionary indexer throws into the catch below; every
-                    // tag gets a trailing separator, so tags a and b give "a, b, ".
-                    foreach (string x in videoData.Tags) form["video_keywords"] += x + ", ";
-                    form["video_description"] = videoData.Description;
-                    form["video_title"] = videoData.Title;
-                    form["video_category"] = videoData.Category.ToString();
-                    form["publish_to_ytg"] = "0";
-                    form["video_privacy"] = "public";
-
-                    form["audience_restriction_age_value"] = "";
-                    form["date_time_hour"] = "00";
-                    form["date_time_minute"] = "00";
-                    form["date_time_month"] = "1";
-                    form["date_time_day"] = "1";
-                    // The scheduled date is 1 January of next year at 00:00; in year Y the form
-                    // gets Y+1.
-                    form["date_time_year"] = (DateTime.Now.Year + 1).ToString();
-                    form["embed_privacy"] = "allowed";
-                    form["iv_license"] = "Standard";
-                    form["iv_privacy"] = "allowed";
-                    form["license"] = "Standard";
-                    form["responses_privacy"] = "allowed";
-                    form["return_url"] = "http%3A%2F%2Fwww.youtube.com%2Fmy_videos";
-                    form["upsell_module"] = "none";
-                    form["video_location_privacy"] = "public";
-
-                    // publish_to_ytg is set above but removed here, so the save post never sends
-                    // it.
-                    form.Remove("publish_to_ytg");
-                    source = b.Post("http://www.youtube.com/my_videos_edit?action_save_info=1", form);
-
-                    UpdateProgress(100);
+                                    // Refreshes the stored "Youtube" links only after the metadata
+                                    // post has been sent.
+                                    Links.Refresh("Youtube");
+                                }
+                            }
+                        }
+                    }
+                    else
+                    {
+                        FileLogger.WriteLog("Cannot login on yt");
+                    }
                 }
                 else
                 {
-                    FileLogger.WriteLog("Cannot login on youtube");
+                    FileLogger.WriteLog("No account!");
                 }
             }
             catch (Exception ex)
             {
                 FileLogger.WriteException(ex);
             }
-            // Runs after success, a failed login or an exception alike, so this uploader always
-            // ends at 100 and the combined average can finish.
+
+            // Runs after success, failure or a caught exception alike.
             UpdateProgress(100);
         }
-
         /// <summary>
-        /// Posts the stored Youtube credentials to the Google sign-in endpoint together with the
-        /// fields of gaia_loginform. The login counts as successful only when the reply contains
-        /// the username followed directly by "&amp;", and any exception gives false.
+        /// Returns true once the login reply carries a meta refresh URL and that URL has been
+        /// fetched; a missing account, a form lookup or a request that throws is logged and returns
+        /// false.
         /// </summary>
         public bool Login()
         {
-            bool result;
             try
             {
-                string source = b.TryGetPageBody("http://www.youtube.com/signup?next=/upload");
-                Dictionary<string, string> form = b.GetForm(source, "gaia_loginform");
-
-
+                string body = b.TryGetPageBody("https://www.google.com/accounts/ServiceLoginAuth?service=youtube");
+                var form = b.GetForm(body, "gaia_loginform");
                 form["Email"] = Accounts.list["Youtube"].Username;
                 form["Passwd"] = Accounts.list["Youtube"].Password;
-                source = b.Post("https://www.google.com/accounts/ServiceLoginAuth?service=youtube", form);
 
-                result = source.Contains(Accounts.list["Youtube"].Username + "&");
+                body = b.Post("https://www.google.com/accounts/ServiceLoginAuth?service=youtube",
+                    form);
+
+                // Decoding turns entities such as &amp; in the refresh URL back into & before it
+                // is requested.
+                body = HttpUtility.HtmlDecode(body);
+
+                string newUrl = Regex.Match(body, "<meta[^>]*url=[\"'](?<link>[^\"']*)", RegexOptions.Singleline | RegexOptions.IgnoreCase).Groups["link"].Value;
+                if (string.IsNullOrEmpty(newUrl))
+                    return false;
+
+                // Following the redirect completes the sign-in on b; its body is not examined.
+                body = b.TryGetPageBody(newUrl);
+
+                return true;
             }
-            catch (Exception)
+            catch(Exception ex)
             {
-                result = false;
+                FileLogger.WriteException(ex);
             }
-            return result;
+
+            return false;
         }
 
-        internal List<string> GetUploadedLinks()
+        public List<string> GetUploadedLinks()
         {
             List<string> links = new List<string>();
 
-            // Each anchor with id username on my_videos leads to that user's /videos page, and the
-            // /watch?v= links on that page are gathered.
-            string source = b.TryGetPageBody("http://www.youtube.com/my_videos");
+            // ps=1000 is sent as the page-size query value.
+            string body = b.TryGetPageBody("http://www.youtube.com/my_videos?ps=1000");
 
-            var loginMatch = Regex.Match(source, "<a[^>]*id=\"username\"[^>]*href=\"(?<link>/user/[^\"]+)\"[^>]*>(?<val>.*?)</a>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+            var matches = new Regex("href=\"(?<link>/watch\\?v=[^\"]*)", RegexOptions.Singleline | RegexOptions.IgnoreCase).Match(body);
 
-            while (loginMatch.Success)
+            while (matches.Success)
             {
-                string login = loginMatch.Groups["val"].Value.ToString().Trim();
+                string link = "http://www.youtube.com"+matches.Groups["link"].Value;
 
-                source = b.TryGetPageBody("http://www.youtube.com" + loginMatch.Groups["link"].Value + "/videos");
+                // Duplicate hrefs on the page are dropped by this linear check.
+                if (!links.Contains(link))
+                    links.Add(link);
 
-                // The link group stops at & or a quote, so href="/watch?v=abc&feature=x" gives
-                // /watch?v=abc and the variants of one video become a single entry.
-                var videoMatch = Regex.Match(source, "<a[^>]*href=\"(?<link>/watch\\?v=[^&\"]+)\"[^>]*>(?<val>.*?)</a>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
-
-                while (videoMatch.Success)
-                {
-                    string link = "http://www.youtube.com" + videoMatch.Groups["link"].Value;
-                    // Keeps first-seen order; Contains scans the whole list, so the cost grows
-                    // with the square of the number of links.
-                    if (!links.Contains(link))
-                        links.Add(link);
-                    videoMatch = videoMatch.NextMatch();
-                }
-                loginMatch = loginMatch.NextMatch();
+                matches = matches.NextMatch();
             }
+            
             return links;
         }
     }
