@@ -34,6 +34,8 @@ namespace TrafficSoftware
                 Stream newStream = req.GetRequestStream();
                 newStream.Write(data, 0, data.Length);
                 newStream.Close();
+                // Reading the reply releases the connection; without it a third post waits forever.
+                req.GetResponse().Close();
             }
             catch (Exception){ }
         }
