@@ -817,6 +817,8 @@ namespace MyLibrary
                 while (!string.IsNullOrEmpty(sitersp.Headers["Location"]))
                 {
                     string relurl = sitersp.Headers["Location"];
+                    // Closing each hop frees its connection; left open, later requests wait for one.
+                    sitersp.Close();
                     if (relurl.StartsWith("http"))
                     {
                         if (!relurl.Contains("//www."))
