@@ -128,6 +128,10 @@ namespace Sites
         public string ContentType = "text/html; charset=utf-8";
         public NameValueCollection Headers = new NameValueCollection();
         public string Body = "";
+        /// <summary>
+        /// A binary body, such as an image, sent instead of Body.
+        /// </summary>
+        public byte[] Bytes;
 
         public static Response Page(string title, string content)
         {
@@ -143,7 +147,7 @@ namespace Sites
 
         public void Write(Stream stream, bool head)
         {
-            byte[] body = Encoding.UTF8.GetBytes(Body);
+            byte[] body = Bytes ?? Encoding.UTF8.GetBytes(Body);
             StringBuilder text = new StringBuilder();
             text.Append("HTTP/1.1 " + Status + " " + HttpWorkerRequest.GetStatusDescription(Status) + "\r\n");
             text.Append("Content-Type: " + ContentType + "\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n");
