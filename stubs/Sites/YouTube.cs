@@ -35,9 +35,6 @@ namespace Sites
             string page = request.Method + " " + request.Host + request.Path;
             switch (page)
             {
-                case "HEAD www.google.com/":
-                case "GET www.google.com/":
-                    return Response.Page("Search", "<a href=\"/accounts/ServiceLoginAuth?service=youtube\">Sign in</a>");
                 case "GET www.google.com/accounts/ServiceLoginAuth":
                     return SignInPage("");
                 case "POST www.google.com/accounts/ServiceLoginAuth":
