@@ -6,7 +6,6 @@
  */
 using System;
 using System.Collections.Generic;
-using System.Text.RegularExpressions;
 using MyLibrary;
 
 namespace TrafficSoftware
@@ -91,19 +90,7 @@ namespace TrafficSoftware
         /// </summary>
         internal List<string> GetUploadedLinks()
         {
-            List<string> links = new List<string>();
-
-            string source = b.TryGetPageBody("http://ezinearticles.com/members/articles/");
-
-            Match match = Regex.Match(source, "href=\"(?<link>/\\?[^\"]*&id=\\d+)\"", RegexOptions.IgnoreCase | RegexOptions.Singleline);
-            while (match.Success)
-            {
-                string link = "http://ezinearticles.com" + match.Groups["link"].Value;
-                if (!links.Contains(link))
-                    links.Add(link);
-                match = match.NextMatch();
-            }
-            return links;
+            return LinksIn(b.TryGetPageBody("http://ezinearticles.com/members/articles/"), "href=\"(?<link>/\\?[^\"]*&id=\\d+)\"", "http://ezinearticles.com");
         }
     }
 }

@@ -7,7 +7,6 @@
  */
 using System;
 using System.Collections.Generic;
-using System.Text.RegularExpressions;
 using MyLibrary;
 
 namespace TrafficSoftware
@@ -96,19 +95,7 @@ namespace TrafficSoftware
         /// </summary>
         internal List<string> GetUploadedLinks()
         {
-            List<string> links = new List<string>();
-
-            string source = b.TryGetPageBody("http://www.free-press-release.com/members/releases.php");
-
-            Match match = Regex.Match(source, "href=\"(?<link>/news-\\d+\\.html)\"", RegexOptions.IgnoreCase | RegexOptions.Singleline);
-            while (match.Success)
-            {
-                string link = "http://www.free-press-release.com" + match.Groups["link"].Value;
-                if (!links.Contains(link))
-                    links.Add(link);
-                match = match.NextMatch();
-            }
-            return links;
+            return LinksIn(b.TryGetPageBody("http://www.free-press-release.com/members/releases.php"), "href=\"(?<link>/news-\\d+\\.html)\"", "http://www.free-press-release.com");
         }
     }
 }

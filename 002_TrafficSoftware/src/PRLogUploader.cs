@@ -6,7 +6,6 @@
  */
 using System;
 using System.Collections.Generic;
-using System.Text.RegularExpressions;
 using MyLibrary;
 
 namespace TrafficSoftware
@@ -96,19 +95,7 @@ namespace TrafficSoftware
         /// </summary>
         internal List<string> GetUploadedLinks()
         {
-            List<string> links = new List<string>();
-
-            string source = b.TryGetPageBody("http://www.prlog.org/my-press-releases.html");
-
-            Match match = Regex.Match(source, "href=\"(?<link>/\\d+-[^\"]*\\.html)\"", RegexOptions.IgnoreCase | RegexOptions.Singleline);
-            while (match.Success)
-            {
-                string link = "http://www.prlog.org" + match.Groups["link"].Value;
-                if (!links.Contains(link))
-                    links.Add(link);
-                match = match.NextMatch();
-            }
-            return links;
+            return LinksIn(b.TryGetPageBody("http://www.prlog.org/my-press-releases.html"), "href=\"(?<link>/\\d+-[^\"]*\\.html)\"", "http://www.prlog.org");
         }
     }
 }
