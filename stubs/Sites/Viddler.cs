@@ -67,9 +67,8 @@ namespace Sites
                 return Response.Page("My videos", "<ul>" + list + "</ul>");
             }
             Match video = Regex.Match(request.Path, "^/explore/(?<user>[^/]+)/videos/(?<id>\\d+)/$");
-            if (request.Method == "GET" && video.Success && Find(video.Groups["user"].Value, video.Groups["id"].Value) != null)
-                return Response.Page(Find(video.Groups["user"].Value, video.Groups["id"].Value).Fields["title"], "Video " + video.Groups["id"].Value);
-            return null;
+            Item shown = video.Success && request.Method == "GET" ? Find(video.Groups["user"].Value, video.Groups["id"].Value) : null;
+            return shown == null ? null : Response.Page(shown.Fields["title"], "Video " + shown.Id);
         }
 
         private static string LoginForm(string message)
