@@ -76,6 +76,17 @@ namespace TrafficSoftware.Tests
         }
 
         /// <summary>
+        /// A worker like the window's, whose reported percents are kept in reports; the uploaders
+        /// report from their own threads.
+        /// </summary>
+        static BackgroundWorker Worker(List<int> reports)
+        {
+            BackgroundWorker worker = new BackgroundWorker { WorkerReportsProgress = true };
+            worker.ProgressChanged += (sender, e) => { lock (reports) reports.Add(e.ProgressPercentage); };
+            return worker;
+        }
+
+        /// <summary>
         /// Runs action and returns what it added to the program's log.
         /// </summary>
         static string LogOf(Action action)
@@ -92,8 +103,7 @@ namespace TrafficSoftware.Tests
         {
             PRData release = Release();
             List<int> reports = new List<int>();
-            BackgroundWorker worker = new BackgroundWorker { WorkerReportsProgress = true };
-            worker.ProgressChanged += (sender, e) => { lock (reports) reports.Add(e.ProgressPercentage); };
+            BackgroundWorker worker = Worker(reports);
 
             new PRUploader().Upload(release, worker);
 
@@ -119,8 +129,7 @@ namespace TrafficSoftware.Tests
             ArticleData article = new ArticleData("Article " + Guid.NewGuid(), "Summary", "Body of the article.", "cars,trucks",
                 "Ann Author", "Automotive", "Trucks");
             List<int> reports = new List<int>();
-            BackgroundWorker worker = new BackgroundWorker { WorkerReportsProgress = true };
-            worker.ProgressChanged += (sender, e) => reports.Add(e.ProgressPercentage);
+            BackgroundWorker worker = Worker(reports);
 
             new ArticleUploader().Upload(article, worker);
 
@@ -137,8 +146,7 @@ namespace TrafficSoftware.Tests
             string path = VideoFile();
             VideoData video = new VideoData(path, "Clip " + Guid.NewGuid(), "What it shows", new List<string> { "a", "b" }, VideoCategory.BaseCategory.Music);
             List<int> reports = new List<int>();
-            BackgroundWorker worker = new BackgroundWorker { WorkerReportsProgress = true };
-            worker.ProgressChanged += (sender, e) => { lock (reports) reports.Add(e.ProgressPercentage); };
+            BackgroundWorker worker = Worker(reports);
 
             // The links refresh at the end of the YouTube and Viddler uploads needs the window,
             // which Mono cannot load; it is logged and the upload itself is done.
