@@ -189,7 +189,13 @@ namespace TrafficSoftware.Tests
             Assert.Equal(10000, server.Requests[2].Parts()["image"].Bytes.Length);
             Assert.Equal("", server.Requests[4].Parts()["file"].FileName);
             Assert.Empty(server.Requests[4].Parts()["file"].Bytes);
-            File.Delete(path);
+
+            // A file name without an extension, and a Location relative to the upload's folder.
+            string bare = Path.ChangeExtension(path, null);
+            File.Move(path, bare);
+            server.Answer = request => request.Method == "POST" ? Response.Redirect("done") : Response.Page("Done", "at " + request.Path);
+            Assert.Contains("at /up/done", b.UploadFile(bare, "http://www.test.example/up/load", null, "file"));
+            File.Delete(bare);
         }
 
         [Fact]

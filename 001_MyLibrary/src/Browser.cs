@@ -157,14 +157,16 @@ namespace MyLibrary
 				sitereq.Method = "GET";
 				sitereq.CookieContainer = cookie;
 
-				HttpWebResponse sitersp = (HttpWebResponse)sitereq.GetResponse();
-				Stream stream = sitersp.GetResponseStream();
-				MemoryStream ms = new MemoryStream();
-                // Image.FromStream needs the whole response to decode, so a truncated download
-                // fails here and ends in the catch.
-                Image.FromStream(stream).Save(ms, ImageFormat.Jpeg);
-				body = ms.ToArray();
-				sitersp.Close();
+				using (HttpWebResponse sitersp = (HttpWebResponse)sitereq.GetResponse())
+				{
+					Stream stream = sitersp.GetResponseStream();
+					MemoryStream ms = new MemoryStream();
+					// Image.FromStream needs the whole response to decode, so a truncated download
+					// fails here and ends in the catch, with the response closed on the way.
+					using (Image image = Image.FromStream(stream))
+						image.Save(ms, ImageFormat.Jpeg);
+					body = ms.ToArray();
+				}
 			}
 			catch (Exception ex)
 			{
@@ -192,12 +194,14 @@ namespace MyLibrary
 				sitereq.Referer = referer;
 				sitereq.CookieContainer = cookie;
 
-				HttpWebResponse sitersp = (HttpWebResponse)sitereq.GetResponse();
-				Stream stream = sitersp.GetResponseStream();
-				MemoryStream ms = new MemoryStream();
-                Image.FromStream(stream).Save(ms, ImageFormat.Jpeg);
-				body = ms.ToArray();
-				sitersp.Close();
+				using (HttpWebResponse sitersp = (HttpWebResponse)sitereq.GetResponse())
+				{
+					Stream stream = sitersp.GetResponseStream();
+					MemoryStream ms = new MemoryStream();
+					using (Image image = Image.FromStream(stream))
+						image.Save(ms, ImageFormat.Jpeg);
+					body = ms.ToArray();
+				}
 			}
 			catch (Exception ex)
 			{
@@ -742,12 +746,12 @@ namespace MyLibrary
 		                                          Path.GetFileName(filePath));
 
 		                // The extension test is case-sensitive: ".jpg" and ".jpeg" give
-		                // image/jpeg, and any other extension, including ".JPG", gives image/gif.
-		                // Substring(1) drops the dot.
+		                // image/jpeg, and any other extension, including ".JPG" or none, gives
+		                // image/gif. TrimStart drops the dot.
 		                formData +=
 		                    string.Format(
-		                        "Content-Type: image/" + ((Path.GetExtension(filePath).Substring(1) == "jpg" ||
-		                                                   Path.GetExtension(filePath).Substring(1) == "jpeg") ?
+		                        "Content-Type: image/" + ((Path.GetExtension(filePath).TrimStart('.') == "jpg" ||
+		                                                   Path.GetExtension(filePath).TrimStart('.') == "jpeg") ?
                                                "jpeg" : "gif") + lINEFEED + lINEFEED);
 
 
@@ -817,8 +821,6 @@ namespace MyLibrary
                 while (!string.IsNullOrEmpty(sitersp.Headers["Location"]))
                 {
                     string relurl = sitersp.Headers["Location"];
-                    // Closing each hop frees its connection; left open, later requests wait for one.
-                    sitersp.Close();
                     if (relurl.StartsWith("http"))
                     {
                         if (!relurl.Contains("//www."))
@@ -826,8 +828,10 @@ namespace MyLibrary
                     }
                     else
                     {
-                        relurl = "http://" + sitersp.ResponseUri.Host + "/" + relurl;
+                        relurl = new Uri(sitersp.ResponseUri, relurl).AbsoluteUri;
                     }
+                    // Closing each hop frees its connection; left open, later requests wait for one.
+                    sitersp.Close();
 		            
                     HttpWebRequest sitereq = (HttpWebRequest)WebRequest.Create(relurl);
                     sitereq.Method = "GET";
