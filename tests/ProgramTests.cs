@@ -21,6 +21,7 @@ namespace TrafficSoftware.Tests
             Assert.Throws<KeyNotFoundException>(() => PRCountries.Countries["France"]);
             Assert.Equal("None", ArticleCategory.Categories["Automotive"][0]);
             Assert.Contains("Trucks", ArticleCategory.Categories["Automotive"]);
+            Assert.Contains("Car-Auto", ArticleCategory.Categories["Insurance"]);
         }
 
         [Fact]

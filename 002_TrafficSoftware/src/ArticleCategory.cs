@@ -176,9 +176,9 @@ namespace TrafficSoftware
             List_Temp.Add("Venture-Capital");
             List_Temp.Add("Workplace-Communication");
             List_Temp.Add("Workplace-Safety");
-            // Business holds 44 entries. "Security" appears here and again under Home-Improvement,
-            // Insurance and Internet-and-Businesses-Online, so a search by subtopic across all
-            // topics returns four matches for it.
+            // Business holds 44 entries. "Security" appears here and again under Home-Improvement
+            // and Internet-and-Businesses-Online, so a search by subtopic across all topics
+            // returns three matches for it.
             Categories.Add("Business", List_Temp);
 
             List_Temp = new List<string>(); List_Temp.Add("None");
@@ -423,41 +423,25 @@ namespace TrafficSoftware
             Categories.Add("Home-Improvement", List_Temp);
 
             List_Temp = new List<string>(); List_Temp.Add("None");
-            List_Temp.Add("Appliances");
-            List_Temp.Add("Audio-Video");
-            List_Temp.Add("Bath-and-Shower");
-            List_Temp.Add("Cabinets");
-            List_Temp.Add("Cleaning-Tips-and-Tools");
-            List_Temp.Add("Concrete");
-            List_Temp.Add("DIY");
-            List_Temp.Add("Doors");
-            List_Temp.Add("Electrical");
-            List_Temp.Add("Energy-Efficiency");
-            List_Temp.Add("Feng-Shui");
-            List_Temp.Add("Flooring");
-            List_Temp.Add("Foundation");
-            List_Temp.Add("Furniture");
-            List_Temp.Add("Heating-and-Air-Conditioning");
-            List_Temp.Add("House-Plans");
-            List_Temp.Add("Interior-Design-and-Decorating");
-            List_Temp.Add("Kitchen-Improvements");
-            List_Temp.Add("Landscaping-Outdoor-Decorating");
-            List_Temp.Add("Lighting");
-            List_Temp.Add("New-Construction");
-            List_Temp.Add("Painting");
-            List_Temp.Add("Patio-Deck");
-            List_Temp.Add("Pest-Control");
-            List_Temp.Add("Plumbing");
-            List_Temp.Add("Remodeling");
-            List_Temp.Add("Roofing");
-            List_Temp.Add("Security");
-            List_Temp.Add("Stone-Brick");
-            List_Temp.Add("Storage-Garage");
-            List_Temp.Add("Swimming-Pools-Spas");
-            List_Temp.Add("Tools-and-Equipment");
-            List_Temp.Add("Windows");
-            List_Temp.Add("Yard-Equipment");
-            // Insurance holds 35 entries in a list object of its own, so changes made through this
+            List_Temp.Add("Agents-Marketers");
+            List_Temp.Add("Car-Auto");
+            List_Temp.Add("Commercial");
+            List_Temp.Add("Dental");
+            List_Temp.Add("Disability");
+            List_Temp.Add("Flood");
+            List_Temp.Add("Health");
+            List_Temp.Add("Home-Owners-Renters");
+            List_Temp.Add("Life-Annuities");
+            List_Temp.Add("Long-Term-Care");
+            List_Temp.Add("Medical-Billing");
+            List_Temp.Add("Personal-Property");
+            List_Temp.Add("Pet");
+            List_Temp.Add("RV-Motorcycle");
+            List_Temp.Add("Travel");
+            List_Temp.Add("Umbrella");
+            List_Temp.Add("Vision");
+            List_Temp.Add("Watercraft");
+            // Insurance holds 19 entries in a list object of its own, so changes made through this
             // key reach no other topic.
             Categories.Add("Insurance", List_Temp);
 
