@@ -29,16 +29,17 @@ namespace TrafficSoftware
             prlogUploader = new PRLogUploader();
             prlogUploader.UpdateProgressEvent += new GenericUploader.UpdateProgressDelegate(UpdateProgressEvent);
             Thread myThread = new Thread(prlogUploader.Upload);
-            myThread.Start(prData);
 
             fprUploader = new FPRUploader();
             fprUploader.UpdateProgressEvent += new GenericUploader.UpdateProgressDelegate(UpdateProgressEvent);
             Thread myThread2 = new Thread(fprUploader.Upload);
-            myThread2.Start(prData);
 
             clickPressUploader = new ClickPressUploader();
             clickPressUploader.UpdateProgressEvent += new GenericUploader.UpdateProgressDelegate(UpdateProgressEvent);
             Thread myThread3 = new Thread(clickPressUploader.Upload);
+            // The threads start once all three fields are set, as the progress handler reads them all.
+            myThread.Start(prData);
+            myThread2.Start(prData);
             myThread3.Start(prData);
 
             // The joins can run in any order, because Upload returns only after the slowest of the

@@ -22,16 +22,17 @@ namespace TrafficSoftware
             youtubeVideoUploader = new YoutubeVideoUploader();
             youtubeVideoUploader.UpdateProgressEvent += new GenericUploader.UpdateProgressDelegate(UpdateProgressEvent);
             Thread youtube = new Thread(youtubeVideoUploader.Upload);
-            youtube.Start(videoData);
 
             viddlerVideoUploader = new ViddlerVideoUploader();
             viddlerVideoUploader.UpdateProgressEvent += new GenericUploader.UpdateProgressDelegate(UpdateProgressEvent);
             Thread viddler = new Thread(viddlerVideoUploader.Upload);
-            viddler.Start(videoData);
 
             vimeoVideoUploader = new VimeoVideoUploader();
             vimeoVideoUploader.UpdateProgressEvent += new GenericUploader.UpdateProgressDelegate(UpdateProgressEvent);
             Thread vimeo = new Thread(vimeoVideoUploader.Upload);
+            // The threads start once all three fields are set, as the progress handler reads them all.
+            youtube.Start(videoData);
+            viddler.Start(videoData);
             vimeo.Start(videoData);
 
             youtube.Join();
