@@ -170,7 +170,7 @@ namespace TrafficSoftware.Tests
         public void TwitterStatusIsPostedOnlyWithTheRightPassword()
         {
             // More posts than the two connections a host gets, so each must release its own.
-            string[] statuses = { "First " + Guid.NewGuid(), "Second", "Third" };
+            string[] statuses = { "First " + Guid.NewGuid(), "Second: fish & chips + tea, café", "Third" };
             Assert.True(System.Threading.Tasks.Task.Run(() => { foreach (string status in statuses) new TwitterUploader().Post(status); }).Wait(20000));
             Assert.Equal(statuses, sites.ItemsOf(sites.Twitter, "Twitter").Select(i => i.Fields["status"]).SkipWhile(s => s != statuses[0]));
 

@@ -7,6 +7,8 @@ using System.Text;
 using System.Net;
 using System.IO;
 
+using MyLibrary;
+
 namespace TrafficSoftware
 {
     public class TwitterUploader
@@ -18,7 +20,7 @@ namespace TrafficSoftware
                 // The Basic credentials are "username:password" encoded as UTF-8 and then Base64.
                 string authInfo = Convert.ToBase64String(Encoding.UTF8.GetBytes(Accounts.list["Twitter"].Username + ":" + Accounts.list["Twitter"].Password));
 
-                byte[] data = Encoding.ASCII.GetBytes("status=" + str);
+                byte[] data = Encoding.ASCII.GetBytes("status=" + Uri.EscapeDataString(str));
 
                 HttpWebRequest req = (HttpWebRequest)WebRequest.Create(@"https://twitter.com/statuses/update.xml");
                 req.Method = "POST";
@@ -37,7 +39,10 @@ namespace TrafficSoftware
                 // Reading the reply releases the connection; without it a third post waits forever.
                 req.GetResponse().Close();
             }
-            catch (Exception){ }
+            catch (Exception ex)
+            {
+                FileLogger.WriteException(ex);
+            }
         }
     }
 }
