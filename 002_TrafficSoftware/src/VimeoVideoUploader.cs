@@ -112,8 +112,9 @@ namespace TrafficSoftware
                     UpdateProgress(80);
 
                     form = new Dictionary<string, string>();
-                    // Tags are joined by commas into one string, so tags a and b give "tag":"a,b".
-                    form["jdata"] = "{\"clip_id\":\"" + video_id + "\",\"tag\":\"" + String.Join(",", videoData.Tags.ToArray()) + "\"}";
+                    // Tags are joined by commas into one string, so tags a and b give "tag":"a,b";
+                    // backslashes and quotes in it are escaped for the JSON string.
+                    form["jdata"] = "{\"clip_id\":\"" + video_id + "\",\"tag\":\"" + String.Join(",", videoData.Tags.ToArray()).Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"}";
 
                     source = b.Post("http://www.vimeo.com/ajax/clip/add_tag", form);
 
