@@ -21,11 +21,11 @@ namespace TrafficSoftware
         {
             this.InitializeComponent();
 
-            if (File.Exists(AppDomain.CurrentDomain.BaseDirectory + "data/splash.jpg") == true)
+            if (File.Exists(AppDomain.CurrentDomain.BaseDirectory + "data/splash.jpg"))
             {
                 Uri uriSource = new Uri(AppDomain.CurrentDomain.BaseDirectory + "data/splash.jpg", UriKind.RelativeOrAbsolute);
                 BitmapFrame bitmapFrame = BitmapFrame.Create(uriSource);
-                SplashImage.Source = bitmapFrame as ImageSource;
+                SplashImage.Source = bitmapFrame;
 
                 // Width and Height are in device-independent units, so a 600×400 image saved at
                 // 192 DPI yields a 300×200 window.
