@@ -29,11 +29,11 @@ namespace TrafficSoftware {
 
             if (result == MessageBoxResult.Yes)
             {
-                System.Windows.Forms.SaveFileDialog saveFileDialog1 = new System.Windows.Forms.SaveFileDialog();
+                System.Windows.Forms.SaveFileDialog saveFileDialog = new System.Windows.Forms.SaveFileDialog();
                 // Cancelling the dialog writes nothing; shutdown still follows.
-                if (saveFileDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                if (saveFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
-                    using (StreamWriter sw = new StreamWriter(saveFileDialog1.FileName))
+                    using (StreamWriter sw = new StreamWriter(saveFileDialog.FileName))
                     {
                         // Only the exception text is saved, not the thread id line shown in the
                         // box.

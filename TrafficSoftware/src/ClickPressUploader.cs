@@ -149,11 +149,11 @@ namespace TrafficSoftware
             bool result;
             try
             {
-                bool cl = false;
+                bool loggedIn = false;
                 int tryCount = 0;
                 string source = "";
                 // tryCount limits the loop to three posts, even when no reply contains the phrase.
-                while (!cl && tryCount< 3)
+                while (!loggedIn && tryCount< 3)
                 {
                     tryCount++;
                     source = b.TryGetPageBody("http://www.clickpress.com/cgi-bin/releases/user.cgi");
@@ -164,9 +164,9 @@ namespace TrafficSoftware
                     source = b.Post("https://www.clickpress.com/cgi-bin/releases/user.cgi", form);
 
                     if (source.ToLower().Contains("logged in"))
-                        cl = true;
+                        loggedIn = true;
                 }
-                result = cl;
+                result = loggedIn;
             }
             catch (Exception ex)
             {

@@ -70,10 +70,10 @@ namespace TrafficSoftware
         #region FPR
         private static void RefreshFreePressRelease()
         {
-            FPRUploader prLogUploader = new FPRUploader();
-            if (prLogUploader.Login())
+            FPRUploader fprUploader = new FPRUploader();
+            if (fprUploader.Login())
             {
-                links["FreePressRelease"] = prLogUploader.GetUploadedLinks();
+                links["FreePressRelease"] = fprUploader.GetUploadedLinks();
             }
         }
 #endregion
@@ -81,10 +81,10 @@ namespace TrafficSoftware
         #region CLICKPRESS
         private static void RefreshClickPress()
         {
-            ClickPressUploader prLogUploader = new ClickPressUploader();
-            if (prLogUploader.Login())
+            ClickPressUploader clickPressUploader = new ClickPressUploader();
+            if (clickPressUploader.Login())
             {
-                links["ClickPress"] = prLogUploader.GetUploadedLinks();
+                links["ClickPress"] = clickPressUploader.GetUploadedLinks();
             }
         }
 #endregion
@@ -92,10 +92,10 @@ namespace TrafficSoftware
         #region EZINE
         private static void RefreshEzineArticles()
         {
-            EzineUploader prLogUploader = new EzineUploader();
-            if (prLogUploader.Login())
+            EzineUploader ezineUploader = new EzineUploader();
+            if (ezineUploader.Login())
             {
-                links["EzineArticles"] = prLogUploader.GetUploadedLinks();
+                links["EzineArticles"] = ezineUploader.GetUploadedLinks();
             }
         }
 #endregion

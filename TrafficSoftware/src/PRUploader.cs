@@ -28,25 +28,25 @@ namespace TrafficSoftware
 
             prlogUploader = new PRLogUploader();
             prlogUploader.UpdateProgressEvent += new GenericUploader.UpdateProgressDelegate(UpdateProgressEvent);
-            Thread myThread = new Thread(prlogUploader.Upload);
+            Thread prlogThread = new Thread(prlogUploader.Upload);
 
             fprUploader = new FPRUploader();
             fprUploader.UpdateProgressEvent += new GenericUploader.UpdateProgressDelegate(UpdateProgressEvent);
-            Thread myThread2 = new Thread(fprUploader.Upload);
+            Thread fprThread = new Thread(fprUploader.Upload);
 
             clickPressUploader = new ClickPressUploader();
             clickPressUploader.UpdateProgressEvent += new GenericUploader.UpdateProgressDelegate(UpdateProgressEvent);
-            Thread myThread3 = new Thread(clickPressUploader.Upload);
+            Thread clickPressThread = new Thread(clickPressUploader.Upload);
             // The threads start once all three fields are set, as the progress handler reads them all.
-            myThread.Start(prData);
-            myThread2.Start(prData);
-            myThread3.Start(prData);
+            prlogThread.Start(prData);
+            fprThread.Start(prData);
+            clickPressThread.Start(prData);
 
             // The joins can run in any order, because Upload returns only after the slowest of the
             // three threads has ended.
-            myThread2.Join();
-            myThread.Join();
-            myThread3.Join();
+            fprThread.Join();
+            prlogThread.Join();
+            clickPressThread.Join();
         }
 
         /// <summary>

@@ -13,14 +13,14 @@ namespace TrafficSoftware
 {
     public class TwitterUploader
     {
-        public void Post(string str)
+        public void Post(string status)
         {
             try
             {
                 // The Basic credentials are "username:password" encoded as UTF-8 and then Base64.
                 string authInfo = Convert.ToBase64String(Encoding.UTF8.GetBytes(Accounts.list["Twitter"].Username + ":" + Accounts.list["Twitter"].Password));
 
-                byte[] data = Encoding.ASCII.GetBytes("status=" + Uri.EscapeDataString(str));
+                byte[] data = Encoding.ASCII.GetBytes("status=" + Uri.EscapeDataString(status));
 
                 HttpWebRequest req = (HttpWebRequest)WebRequest.Create(@"https://twitter.com/statuses/update.xml");
                 req.Method = "POST";

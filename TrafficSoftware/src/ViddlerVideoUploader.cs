@@ -154,8 +154,8 @@ namespace TrafficSoftware
             // Matches href values that start with /explore/<segment>/videos, up to the closing
             // quote, and prefixes the site host; duplicates are skipped and first-seen order is
             // kept.
-            Regex regNumbers = new Regex("href=\"(?<link>/explore/[^/]*/videos[^\"]*)",RegexOptions.IgnoreCase | RegexOptions.Singleline);
-            Match match = regNumbers.Match(source);
+            Regex regLinks = new Regex("href=\"(?<link>/explore/[^/]*/videos[^\"]*)",RegexOptions.IgnoreCase | RegexOptions.Singleline);
+            Match match = regLinks.Match(source);
             while (match.Success)
             {
                 string link = "http://www.viddler.com" + match.Groups["link"].Value;

@@ -254,17 +254,17 @@ namespace TrafficSoftware
             // ps=1000 is sent as the page-size query value.
             string body = b.TryGetPageBody("http://www.youtube.com/my_videos?ps=1000");
 
-            var matches = new Regex("href=\"(?<link>/watch\\?v=[^\"]*)", RegexOptions.Singleline | RegexOptions.IgnoreCase).Match(body);
+            var match = new Regex("href=\"(?<link>/watch\\?v=[^\"]*)", RegexOptions.Singleline | RegexOptions.IgnoreCase).Match(body);
 
-            while (matches.Success)
+            while (match.Success)
             {
-                string link = "http://www.youtube.com"+matches.Groups["link"].Value;
+                string link = "http://www.youtube.com"+match.Groups["link"].Value;
 
                 // Duplicate hrefs on the page are dropped by this linear check.
                 if (!links.Contains(link))
                     links.Add(link);
 
-                matches = matches.NextMatch();
+                match = match.NextMatch();
             }
             
             return links;
