@@ -75,8 +75,7 @@ namespace MyLibrary
 			// and domain ".x.com". The [^,]* parts keep a match inside one comma-separated cookie,
 			// and a cookie without a domain attribute leaves the domain group empty.
 			Regex regx = new Regex("(?<name>[^=]+)=(?<value>[^;]*);([^,]*domain=(?<domain>[^;]+);)?[^,]*,?", RegexOptions.Compiled | RegexOptions.IgnoreCase);
-			MatchCollection matches = regx.Matches(delExpires);
-			return matches;
+			return regx.Matches(delExpires);
 
 		}
 
@@ -89,7 +88,7 @@ namespace MyLibrary
 		{
 			if (wresponse.Headers["Set-Cookie"] != null)
 			{
-				MatchCollection coll = GetCookies(wresponse.Headers["Set-Cookie"].ToString());
+				MatchCollection coll = GetCookies(wresponse.Headers["Set-Cookie"]);
 				foreach (Match m in coll)
 				{
 					GroupCollection cg = m.Groups;
@@ -97,7 +96,7 @@ namespace MyLibrary
 					// A cookie without a domain attribute is scoped to the host of the request
 					// that received it.
 					if (cg["domain"].Value == string.Empty)
-						domain = wrequest.RequestUri.Host.ToString();
+						domain = wrequest.RequestUri.Host;
 					else
                         domain = cg["domain"].Value;
 
@@ -225,8 +224,7 @@ namespace MyLibrary
 			webRequest.KeepAlive = false;
 
 			HttpWebResponse resp = (HttpWebResponse)webRequest.GetResponse();
-			Stream stream = resp.GetResponseStream();
-			return stream;
+			return resp.GetResponseStream();
 		}		
 
 		/// <summary>
@@ -387,8 +385,7 @@ namespace MyLibrary
 		public string GetPostActionUrl(string body, string formId)
 		{
 			string formStr = Regex.Match(body, "(?<form><form[^>]*id=\"" + formId + "\".*?</form>)", RegexOptions.Singleline | RegexOptions.IgnoreCase).Groups["form"].Value;
-			string action = Regex.Match(formStr, "action=['\"](?<postAction>[^'\"]*)", RegexOptions.Singleline | RegexOptions.IgnoreCase).Groups["postAction"].Value;
-			return action;
+			return Regex.Match(formStr, "action=['\"](?<postAction>[^'\"]*)", RegexOptions.Singleline | RegexOptions.IgnoreCase).Groups["postAction"].Value;
 		}
 
 		public string TryGetPageBody(string url)
@@ -700,15 +697,15 @@ namespace MyLibrary
                 rq.Method = "POST";
                 rq.CookieContainer = cookie;
 		        rq.UserAgent = useragent;
-                // -1 disables the timeout, so large uploads are not cut off while the request
-                // waits for a response.
-                rq.Timeout = -1;
+                // No timeout, so large uploads are not cut off while the request waits for a
+                // response.
+                rq.Timeout = System.Threading.Timeout.Infinite;
                 rq.KeepAlive = false;
                 rq.AllowAutoRedirect = false;
                 rq.Headers.Add("Accept-Language", "en-us,en;q=0.5");
                 rq.Headers.Add("Accept-Charset", "ISO-8859-1,utf-8;q=0.7,*;q=0.7");
 
-		        string lINEFEED = "\r\n";
+		        string lineFeed = "\r\n";
 		        // A GUID without dashes gives a 32-hex-character boundary that is very unlikely to
 		        // appear in the field values or file bytes.
 		        string boundary = Guid.NewGuid().ToString().Replace("-", "");
@@ -724,11 +721,10 @@ namespace MyLibrary
                         // name is skipped to avoid sending it twice.
                         if (pair.Key == fileInputName)
                             continue;
-                        formData += string.Format("--" + boundary + lINEFEED);
+                        formData += "--" + boundary + lineFeed;
                         // Each part is: --boundary CRLF, a Content-Disposition line, a blank line,
-                        // the value, CRLF. The {1} argument is unused; only {0} (the name) and {2}
-                        // (the value) appear.
-                        formData += string.Format("Content-Disposition: form-data; name=\"{0}\"" + lINEFEED + lINEFEED + "{2}" + lINEFEED, pair.Key, lINEFEED, pair.Value);
+                        // the value, CRLF.
+                        formData += string.Format("Content-Disposition: form-data; name=\"{0}\"" + lineFeed + lineFeed + "{1}" + lineFeed, pair.Key, pair.Value);
                     }
 		        }
 
@@ -738,10 +734,10 @@ namespace MyLibrary
 		            {
 		                // The trailer's leading CRLF ends the file bytes, then --boundary-- closes
 		                // the body.
-		                string trailer = string.Format("{1}--{0}--{1}", boundary, lINEFEED);
+		                string trailer = string.Format("{1}--{0}--{1}", boundary, lineFeed);
 
-		                formData += string.Format("--" + boundary + lINEFEED);
-		                formData += string.Format("Content-Disposition: form-data; name=\"{0}\"; filename=\"{1}\"" + lINEFEED,
+		                formData += "--" + boundary + lineFeed;
+		                formData += string.Format("Content-Disposition: form-data; name=\"{0}\"; filename=\"{1}\"" + lineFeed,
 		                                          fileInputName,
 		                                          Path.GetFileName(filePath));
 
@@ -749,10 +745,9 @@ namespace MyLibrary
 		                // image/jpeg, and any other extension, including ".JPG" or none, gives
 		                // image/gif. TrimStart drops the dot.
 		                formData +=
-		                    string.Format(
 		                        "Content-Type: image/" + ((Path.GetExtension(filePath).TrimStart('.') == "jpg" ||
 		                                                   Path.GetExtension(filePath).TrimStart('.') == "jpeg") ?
-                                               "jpeg" : "gif") + lINEFEED + lINEFEED);
+                                               "jpeg" : "gif") + lineFeed + lineFeed;
 
 
 		                byte[] bytesFormData = Encoding.UTF8.GetBytes(formData);
@@ -785,16 +780,14 @@ namespace MyLibrary
 		        {
                     // Same layout as the file branch with no file bytes between the part headers
                     // and the trailer.
-                    string trailer = string.Format("{1}--{0}--{1}", boundary, lINEFEED);
+                    string trailer = string.Format("{1}--{0}--{1}", boundary, lineFeed);
 
-                    formData += string.Format("--" + boundary + lINEFEED);
-                    formData += string.Format("Content-Disposition: form-data; name=\"{0}\"; filename=\"{1}\"" + lINEFEED,
+                    formData += "--" + boundary + lineFeed;
+                    formData += string.Format("Content-Disposition: form-data; name=\"{0}\"; filename=\"{1}\"" + lineFeed,
                                               fileInputName,
                                               "");
 
-                    formData +=
-                        string.Format(
-                            "Content-Type: application/octet-stream" + lINEFEED + lINEFEED);
+                    formData += "Content-Type: application/octet-stream" + lineFeed + lineFeed;
 
 
                     byte[] bytesFormData = Encoding.UTF8.GetBytes(formData);
