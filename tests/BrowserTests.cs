@@ -204,9 +204,9 @@ namespace TrafficSoftware.Tests
             MatchNames(Browser.GetCookies("a=1; expires=Wed, 01-Jan-2031 00:00:00 GMT; domain=.x.com; path=/,b=2; path=/"));
 
             server.Answer = request => { Response r = Response.Page("C", ""); r.Headers["Set-Cookie"] = "token=abc; path=/"; return r; };
-            HttpWebRequest request1 = (HttpWebRequest)WebRequest.Create(Url);
-            using (HttpWebResponse response = (HttpWebResponse)request1.GetResponse())
-                b.UpdateCookies(request1, response);
+            HttpWebRequest cookieRequest = (HttpWebRequest)WebRequest.Create(Url);
+            using (HttpWebResponse response = (HttpWebResponse)cookieRequest.GetResponse())
+                b.UpdateCookies(cookieRequest, response);
             server.Answer = request => Response.Page("C", "");
             b.GetPageBody("http://www.test.example/next");
             Assert.Equal("abc", server.Requests.Last().Cookie("token"));
